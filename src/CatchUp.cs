@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CatchUp : MonoBehaviour {	
+	public GameObject player;
+	public Vector3 relativePos; // This is where the camera will be at all times
+
+	// Update is called once per frame
+	void Update () 
+	{
+		// Follows with no smoothing; player must not be destroyed or this throws each frame.
+		transform.position = player.transform.position + relativePos; // Whatever this is attached to will be at the player position
+	}
+}
