@@ -39,9 +39,9 @@ public abstract class Damage : MonoBehaviour {
 
     public void Update()
     {
-        // Only upper bounds are checked, so any negative velocity counts as stopped; the player
-        // uses a looser limit of 1.
-        if (rigidbody.velocity.x < .1f && rigidbody.velocity.z < .1f || (gameObject.CompareTag("Player") && rigidbody.velocity.x < 1 && rigidbody.velocity.z < 1))
+        // Speeds are compared as magnitudes, so a knockback in any direction lasts until the body
+        // has slowed; the player uses a looser limit of 1.
+        if (Mathf.Abs(rigidbody.velocity.x) < .1f && Mathf.Abs(rigidbody.velocity.z) < .1f || (gameObject.CompareTag("Player") && Mathf.Abs(rigidbody.velocity.x) < 1 && Mathf.Abs(rigidbody.velocity.z) < 1))
         {
             ragdoll = false;
             if (shouldBeKinematic) { rigidbody.isKinematic = true; }

@@ -26,8 +26,8 @@ public class GuardSpawn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         {
-            // Dead guards are not removed from the roster, so once it reaches the cap this branch
-            // never spawns again.
+            // Dead guards are dropped from the roster, so it refills up to the cap.
+            guardRoster.RemoveAll(g => g == null);
             if (Random.Range(0, 1000) < spawnChance && guardRoster.Count < buildingCount * guardDensity)
             {
                 spawnGuard();
