@@ -24,11 +24,12 @@ public static class Example
     public static Text restartText;
     public static SoundVolumeControl soundControl;
     public static ExitGame exitButton;
-    public static GuardSpawn guardSpawn;
 
-    static GameObject Make(string name, float x, float y, float z, string tag = "Untagged", bool prefab = false)
+    static GameObject Prefab(string name) => new GameObject(name, true);
+
+    static GameObject Make(string name, float x, float y, float z, string tag = "Untagged")
     {
-        var o = new GameObject(name, prefab) { tag = tag };
+        var o = new GameObject(name) { tag = tag };
         o.transform.position = new Vector3(x, y, z);
         return o;
     }
@@ -51,32 +52,32 @@ public static class Example
         return b;
     }
 
-    static MonsterDamage Monster(GameObject o, float hitpoints, ParticleSystem blood, GameObject corpse)
+    static void Monster(GameObject o, float hitpoints, ParticleSystem blood, GameObject corpse)
     {
         Body(o, true, 1);
+        o.collider.size = new Vector3(1, 2, 1);
         var ai = o.AddComponent<MonsterAI>();
         ai.agroRange = 20; ai.attackRange = 1.5f; ai.speed = .05f; ai.attackTime = 1; ai.strength = 10; ai.knockbackForce = 5;
         var d = o.AddComponent<MonsterDamage>();
         d.hitpoints = hitpoints; d.blood = blood; d.corpse = corpse;
-        return d;
     }
 
     // Level 0.
     public static void Build()
     {
         // Prefabs: blank placeholders where they stand for art.
-        var blood = Make("blood", 0, 0, 0, "Untagged", true).AddComponent<ParticleSystem>();
-        var corpse = Make("corpse", 0, 0, 0, "Untagged", true);
-        var dustCloud = Make("dust cloud", 0, 0, 0, "Untagged", true);
-        var guard = Make("guard", 0, 0, 0, "Untagged", true);
-        guard.AddComponent<Collider>();
-        var minion = Make("minion", 0, 0, 0, "Untagged", true);
+        var blood = Prefab("blood").AddComponent<ParticleSystem>();
+        var corpse = Prefab("corpse");
+        var dustCloud = Prefab("dust cloud");
+        var guard = Prefab("guard");
+        guard.AddComponent<Collider>().size = new Vector3(1, 2, 1);
+        var minion = Prefab("minion");
         Monster(minion, 1, blood, corpse);
-        var monster = Make("monster", 0, 0, 0, "Untagged", true);
+        var monster = Prefab("monster");
         Monster(monster, 2, blood, corpse);
         var spawn = monster.AddComponent<SpawnMinion>();
         spawn.minionCount = 2; spawn.minion = minion; spawn.spawnRadius = 2;
-        var weapon = Make("weapon", 0, 0, 0, "Untagged", true);
+        var weapon = Prefab("weapon");
         Body(weapon, false, 1).drag = 0;
         var pick = weapon.AddComponent<PickUpWeapon>();
         pick.height = new Vector3(0, 1, 0); pick.speed = .2f; pick.maxSpin = 5; pick.toughness = 5; pick.dustCloud = dustCloud;
@@ -129,8 +130,8 @@ public static class Example
         player.soundVolumeSlider = soundSlider;
         playerDamage = playerObject.AddComponent<PlayerDamage>();
         player.dmg = playerDamage;
-        playerDamage.hitpoints = 100; playerDamage.corpse = Make("player corpse", 0, 0, 0, "Untagged", true);
-        playerDamage.dust = Make("dust", 0, 0, 0, "Untagged", true);
+        playerDamage.hitpoints = 100; playerDamage.corpse = Prefab("player corpse");
+        playerDamage.dust = Prefab("dust");
         playerDamage.dustLocations = new List<Vector3> { new Vector3(1, .2f, 0), new Vector3(-1, .2f, 0) };
         playerDamage.gameController = controller;
         var bar = healthBar.AddComponent<HealthBarPlayer>();
@@ -144,13 +145,13 @@ public static class Example
 
         // The spawners, and a weapon within grab range.
         var guards = Make("guard spawner", 0, 0, 0);
-        guardSpawn = guards.AddComponent<GuardSpawn>();
+        var guardSpawn = guards.AddComponent<GuardSpawn>();
         guardSpawn.plaza = new Vector3(-10, 0, 10); guardSpawn.radius = 3; guardSpawn.guard = guard;
         guardSpawn.guardDensity = 1.5f; guardSpawn.guardRoster = new List<GameObject>(); guardSpawn.spawnChance = 20;
         Child(guards, "building", -12, 1, 12);
         Child(guards, "building", -8, 1, 12);
         var weapons = Make("weapon spawner", 0, 0, 0).AddComponent<RespawnWeapons>();
-        weapons.weapon = weapon; weapons.chanceOfSpawn = 10;
+        weapons.weapon = weapon; weapons.chanceOfSpawn = 20;
         Child(weapons.gameObject, "spawn point", 5, .5f, -5);
         Child(weapons.gameObject, "spawn point", -5, .5f, -5);
         var monsters = Make("monster spawner", 8, 1, 0).AddComponent<MonsterSpawn>();

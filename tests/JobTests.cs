@@ -55,7 +55,7 @@ public class JobTests
     public void Camera()
     {
         CameraController cam = Example.cam;
-        Step("10 h=1 scroll=1");
+        Step("12 h=1 scroll=1");
         Assert.Equal(5, cam.height.y); // stepped down to minZoom and no further
         Assert.Equal(Player.position + cam.height, cam.transform.position);
         Assert.Equal(5, cam.listener.transform.localPosition.z);
