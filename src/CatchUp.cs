@@ -7,7 +7,8 @@ public class CatchUp : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Follows with no smoothing; player must not be destroyed or this throws each frame.
+		// Follows with no smoothing; once the player is dead and gone, it stays where it was.
+		if (player == null) { return; }
 		transform.position = player.transform.position + relativePos; // Whatever this is attached to will be at the player position
 	}
 }

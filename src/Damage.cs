@@ -19,9 +19,10 @@ public abstract class Damage : MonoBehaviour {
 
     public void damage(float strength)
     {
+        bool alive = hitpoints > 0;
         hitpoints -= strength;
-        // die runs on every hit that leaves hitpoints at or below zero, not just the first.
-        if (hitpoints <= 0)
+        // die runs once, on the hit that takes hitpoints to zero or below.
+        if (alive && hitpoints <= 0)
         {
             die();
         }

@@ -103,8 +103,8 @@ public class PickUpWeapon : MonoBehaviour {
         {
             return;
         }
-        // Ignores the thrower and other projectiles so a volley does not destroy itself.
-        if ((other == player.collider) || other.gameObject.CompareTag("Projectile"))
+        // Ignores the thrower, while alive, and other projectiles so a volley does not destroy itself.
+        if ((player && other == player.collider) || other.gameObject.CompareTag("Projectile"))
         {
             return;
         }
@@ -116,11 +116,11 @@ public class PickUpWeapon : MonoBehaviour {
             // Destroy is deferred to frame end, so transform.position is still valid for the dust
             // and sound below.
             Destroy(gameObject);
-            Instantiate(dustCloud, transform.position, new Quaternion(90, 0, 0, 1));
+            Instantiate(dustCloud, transform.position, Quaternion.Euler(90, 0, 0));
         }
         else
         {
-            Instantiate(dustCloud, transform.position, new Quaternion(90, 0, 0, 1));
+            Instantiate(dustCloud, transform.position, Quaternion.Euler(90, 0, 0));
             List<AudioClip> ClipList = soundBank.PlayOnHit;
             impact = ClipList[Random.Range(0, ClipList.Count)];
             Destroy(gameObject);
@@ -130,8 +130,9 @@ public class PickUpWeapon : MonoBehaviour {
                 // Mass serves as both damage and knockback strength, so heavier weapons hit
                 // harder.
                 target.damage(rigidbody.mass);
-                // Knockback is pushed away from the player, not from the weapon's path.
-                target.knockback(rigidbody.mass, player.transform.position);
+                // Knockback is pushed away from the player, not from the weapon's path; once the
+                // player is dead and gone there is none.
+                if (player) { target.knockback(rigidbody.mass, player.transform.position); }
             }
             else
             {

@@ -41,6 +41,16 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
+        // Degrees about z, then x, then y, as the engine applies Euler angles: the product y * x * z.
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            double h = Math.PI / 360; // half a degree in radians
+            float cx = (float)Math.Cos(x * h), sx = (float)Math.Sin(x * h), cy = (float)Math.Cos(y * h);
+            float sy = (float)Math.Sin(y * h), cz = (float)Math.Cos(z * h), sz = (float)Math.Sin(z * h);
+            return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz,
+                cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
+        }
+
         // The rotation whose z axis is forward and whose y axis lies toward up: the rotation matrix with
         // columns r, u, f turned into a quaternion.
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
