@@ -13,9 +13,8 @@ public class MouseFollow : MonoBehaviour {
         mPos.z = 20;
 
         //converts the mouse position from screen space to world space
-        Vector3 screenPos = cam.ScreenToWorldPoint(mPos);
-        //set the object's position to the new mouse pos
-        transform.position = screenPos;
+        //and sets the object's position to the new mouse pos
+        transform.position = cam.ScreenToWorldPoint(mPos);
 
     }
 

@@ -101,9 +101,8 @@ public class PlayerController : MonoBehaviour
             Vector3 destination = Input.mousePosition; //Cast a ray to the same height as the minion
             destination.z = 20;
             destination = cam.ScreenToWorldPoint(destination);
-            Vector3 currentPos = transform.position;
             // Y is flattened so the player turns only around the vertical axis.
-            destination.y = currentPos.y;
+            destination.y = transform.position.y;
             transform.LookAt(destination, Vector3.up);
         }
         else

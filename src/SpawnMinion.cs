@@ -22,7 +22,6 @@ public class SpawnMinion : MonoBehaviour
         Vector2 pos = Random.insideUnitCircle;
         // Minions spawn .2 above this object's height, within spawnRadius.
         Vector3 offset = new Vector3(pos.x * spawnRadius, .2f, pos.y * spawnRadius);
-        GameObject newMinion;
-        newMinion = (GameObject)Instantiate(minion, offset + transform.position, Quaternion.identity);
+        Instantiate(minion, offset + transform.position, Quaternion.identity);
 	}
 }
