@@ -6,10 +6,10 @@ public class HealthBarPlayer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	var temp = t.localScale;
+	var scale = t.localScale;
 	// Width scales linearly with hitpoints, so 100 hitpoints gives an x scale of 0.192; negative
 	// hitpoints flip the bar.
-	temp.x = 0.00192f * player.hitpoints; // Change the horizontal size of the RectBar
-	t.localScale = temp;
+	scale.x = 0.00192f * player.hitpoints; // Change the horizontal size of the RectBar
+	t.localScale = scale;
 	}
 }

@@ -88,11 +88,11 @@ public class PickUpWeapon : MonoBehaviour {
 		isGrabbed = true; // Set the flag to true
 	}
 	
-	public void togglePhysics(bool b) // set physics to toggle boolean
+	public void togglePhysics(bool physicsOn) // set physics to toggle boolean
 	{
 		// The legacy collider and rigidbody shortcuts need both components on this object.
-		collider.enabled = b; //Toggle 
-		rigidbody.useGravity = b;
+		collider.enabled = physicsOn; //Toggle 
+		rigidbody.useGravity = physicsOn;
 	}
 
     void OnTriggerEnter(Collider other)

@@ -49,10 +49,10 @@ public class PlayerController : MonoBehaviour
         }
 
         //Set the weaponOffset for all of the projectiles
-        float weaponCount = 6.283f / weapons.Count;
+        float weaponAngle = 6.283f / weapons.Count;
         for (int i = 0; i < weapons.Count; i++)
         {
-            Vector3 weaponPos = new Vector3(Mathf.Cos(weaponCount * i + weaponOffset) * spinRadius, 0.4f, Mathf.Sin(weaponCount * i + weaponOffset) * spinRadius); //sets the weapons in a radius about the player at an offset
+            Vector3 weaponPos = new Vector3(Mathf.Cos(weaponAngle * i + weaponOffset) * spinRadius, 0.4f, Mathf.Sin(weaponAngle * i + weaponOffset) * spinRadius); //sets the weapons in a radius about the player at an offset
             // Local position, so the orbit is relative to the weapon wheel parent.
             weapons[i].transform.localPosition = weaponPos;
         }
