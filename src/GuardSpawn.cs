@@ -25,13 +25,11 @@ public class GuardSpawn : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+        // Dead guards are dropped from the roster, so it refills up to the cap.
+        guardRoster.RemoveAll(g => g == null);
+        if (Random.Range(0, 1000) < spawnChance && guardRoster.Count < buildingCount * guardDensity)
         {
-            // Dead guards are dropped from the roster, so it refills up to the cap.
-            guardRoster.RemoveAll(g => g == null);
-            if (Random.Range(0, 1000) < spawnChance && guardRoster.Count < buildingCount * guardDensity)
-            {
-                spawnGuard();
-            }
+            spawnGuard();
         }
 	}
 

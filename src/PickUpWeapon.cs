@@ -8,7 +8,7 @@ public class PickUpWeapon : MonoBehaviour {
     public GameObject weaponWheel; // A reference for the weaponWheels location for the weapon
 
 	/// <summary>
-	/// Never assigned in the shown code.
+	/// Never assigned or read.
 	/// </summary>
 	private Vector3 destination; // The host to go towards after being thrown
 	private bool isPickedUp; // Whether or not the player has gotten the weapon
